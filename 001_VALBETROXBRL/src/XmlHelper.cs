@@ -166,6 +166,7 @@ namespace VALBETRO.XBRL
 
         public static void NewComment(System.Xml.XmlElement parent, String comment)
         {
+            parent.AppendChild(parent.OwnerDocument.CreateComment(comment));
         }
 
         public static void NewComment(System.Xml.XmlElement parent, String commentFormat, params object[] commentArgs)

@@ -1,0 +1,6 @@
+namespace VALBETRO.XBRL
+{
+    public class XbrlTaxonomyManager
+    {
+    }
+}
