@@ -36,6 +36,19 @@ namespace ODataClient
         }
 
         /// <summary>
+        /// Allocates an 8-byte native context and zeroes it so it starts empty.
+        /// </summary>
+        public unsafe ODataContext()
+        {
+            OData.ObjectContext* raw = (OData.ObjectContext*)Module1.@new(8ul);
+            if (raw != null)
+            {
+                *(long*)raw = 0L;
+            }
+            m_ObjectContext = raw;
+        }
+
+        /// <summary>
         /// Ownership stays here. The returned pointer dangles once this context is disposed.
         /// </summary>
         internal unsafe OData.ObjectContext* GetCurrentODataContext()
