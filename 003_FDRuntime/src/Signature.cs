@@ -65,10 +65,9 @@ namespace FD.Runtime
             var elKeyInfo = GetKeyInfo(xmlDoc, signingCert, ID + "-KeyInfo");
             var elSignedInfo = GetSignedInfo(xmlDoc, canonalizationMethod, signingCert, elKeyInfo);
 
-            var rsa = signingCert.PrivateKey as RSACryptoServiceProvider;
-            var signatureDescription = CryptoConfig.CreateFromName(rsa.SignatureAlgorithm) as SignatureDescription;
-            var digest = HashAlgorithm.Create(signatureDescription.DigestAlgorithm);
-            var signFormatter = new RSAPKCS1SignatureFormatter(signingCert.PrivateKey);
+            var rsa = signingCert.GetRSAPrivateKey();
+            var digest = SHA1.Create();
+            var signFormatter = new RSAPKCS1SignatureFormatter(rsa);
             signFormatter.SetHashAlgorithm("SHA1");
 
             XmlDocument doc = new XmlDocument();
@@ -120,7 +119,7 @@ namespace FD.Runtime
             elX509Data.AppendChild(elX509Certificate);
             elKeyInfo.AppendChild(elX509Data);
 
-            var rsa = signingCert.PrivateKey as RSACryptoServiceProvider;
+            var rsa = signingCert.GetRSAPrivateKey();
             var rsaParams = rsa.ExportParameters(false);
 
             XmlElement elKeyValue = xmlDoc.CreateElement(nsPrefixDS, "KeyValue", "http://www.w3.org/2000/09/xmldsig#");
@@ -149,7 +148,7 @@ namespace FD.Runtime
 
             XmlElement elSignatureAlg = xmlDoc.CreateElement(nsPrefixDS, "SignatureMethod", "http://www.w3.org/2000/09/xmldsig#");
             attrCanonAlg = xmlDoc.CreateAttribute("Algorithm");
-            attrCanonAlg.Value = signingCert.PrivateKey.SignatureAlgorithm;
+            attrCanonAlg.Value = SignedXml.XmlDsigRSASHA1Url;
             elSignatureAlg.Attributes.Append(attrCanonAlg);
             elSignedInfo.AppendChild(elSignatureAlg);
 
