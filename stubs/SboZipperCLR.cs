@@ -1,7 +1,6 @@
 // Stand-in for the outside zip library B1.SboZipperCLR, which can't be had: it unpacks a zip
 // package with System.IO.Compression.
 using System;
-using System.IO;
 using System.IO.Compression;
 
 namespace B1
@@ -13,13 +12,8 @@ namespace B1
         {
             try
             {
-                Directory.CreateDirectory(folder);
                 ZipFile.ExtractToDirectory(zipFile, folder);
                 return 0;
-            }
-            catch (FileNotFoundException)
-            {
-                return 2;
             }
             catch (Exception)
             {
