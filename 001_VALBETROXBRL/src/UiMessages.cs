@@ -24,7 +24,6 @@ namespace VALBETRO.XBRL
             {
                 if (!tried && object.ReferenceEquals(resourceMan, null))
                 {
-                    tried = true;
                     string rname = "FD.Data.Trees.MappingTree";
                     Type t = Type.GetType(rname);
 
@@ -40,10 +39,11 @@ namespace VALBETRO.XBRL
                     }
                       
 
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("FD.Data.Resx.PropGridStrings", a);
+                    global::System.Resources.ResourceManager temp = a == null ? null : new global::System.Resources.ResourceManager("FD.Data.Resx.PropGridStrings", a);
 
                     resourceMan = temp;
                     resourceCulture = Thread.CurrentThread.CurrentUICulture;
+                    tried = true;
                 }
                 return resourceMan;
             }

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Reflection;
 using System.Threading;
 using VALBETRO.XBRL;
 using Xunit;
@@ -19,6 +21,32 @@ namespace VALBETROXBRL.Tests
             Assert.Equal("Can't add not existed file '{0}'(absolute URI is '{1}') to cache", UiMessages.UI_Msg_CAN_NOT_ADD_EXISTED_FILE);
             Assert.Equal("Failed to create node for Xbrl Item. {0}", UiMessages.UI_Msg_FAIL_CREATE_XBRL_ITEM_ND);
             Assert.Equal("UI_Msg_Unknown", UiMessages.Localize("UI_Msg_Unknown"));
+        }
+
+        [Fact]
+        public void UiMessages_GivesTheIdWhenNoDataAssemblyIsFound()
+        {
+            // A host that loads the library from bytes: no loaded assembly has the module data.dll.
+            AppDomain domain = AppDomain.CreateDomain("from bytes", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.SetData("data", File.ReadAllBytes(typeof(UiMessages).Assembly.Location));
+                domain.DoCallBack(LocalizeInAssemblyFromBytes);
+                Assert.Equal("UI_Msg_Download_Fail", domain.GetData("text"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        static void LocalizeInAssemblyFromBytes()
+        {
+            Assembly data = Assembly.Load((byte[])AppDomain.CurrentDomain.GetData("data"));
+            object text;
+            try { text = data.GetType("VALBETRO.XBRL.UiMessages").GetProperty("UI_Msg_Download_Fail").GetValue(null); }
+            catch (TargetInvocationException e) { text = e.InnerException.GetType().Name; }
+            AppDomain.CurrentDomain.SetData("text", text);
         }
 
         [Fact]
