@@ -78,7 +78,7 @@ namespace FD.Runtime
             {
                 if (attr.LocalName != "xml" && attr.Prefix != doc.DocumentElement.Prefix)
                 {
-                    doc.DocumentElement.SetAttributeNode(xmlDoc.ImportNode(attr, true) as XmlAttribute);
+                    doc.DocumentElement.SetAttributeNode(doc.ImportNode(attr, true) as XmlAttribute);
                 }
             }
 

@@ -1,5 +1,8 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Numerics;
+using System.Security;
 using System.Security.Cryptography;
 using System.Security.Cryptography.Xml;
 using System.Xml;
@@ -22,7 +25,7 @@ namespace FD.Runtime
             Signature.SetNSPrefix(xDocClone.DocumentElement, "ds", "http://www.w3.org/2000/09/xmldsig#");
 
             var serialNumberDec = "00000000";
-            try { int n = Convert.ToInt32(SignatureCertificate.SerialNumber, 16); serialNumberDec = n.ToString("D"); } catch (Exception) { }
+            try { BigInteger n = BigInteger.Parse("0" + SignatureCertificate.SerialNumber, NumberStyles.HexNumber); serialNumberDec = n.ToString("D"); } catch (Exception) { }
             var elObject = xDocClone.CreateElement("ds", "Object", "http://www.w3.org/2000/09/xmldsig#");
             Signature.SetAttribute(elObject, "Id", signID + "-Object");
             Signature.SetNSPrefix(elObject, "ds", "http://www.w3.org/2000/09/xmldsig#");
@@ -71,9 +74,9 @@ namespace FD.Runtime
                         "</etsi:SignedProperties>" +
                     "</etsi:QualifyingProperties>",
                     signID,
-                    DateTime.Now.ToString("yyyy-MM-ddTHH:mm:sszzz"),
+                    DateTime.Now.ToString("yyyy-MM-ddTHH:mm:sszzz", CultureInfo.InvariantCulture),
                     Convert.ToBase64String(HexStringToByteArray(SignatureCertificate.Thumbprint)),
-                    SignatureCertificate.IssuerName.Name,
+                    SecurityElement.Escape(SignatureCertificate.IssuerName.Name),
                     serialNumberDec);
 
             var signProps = elObject.GetElementsByTagName("SignedProperties", "http://uri.etsi.org/01903/v1.3.2#");

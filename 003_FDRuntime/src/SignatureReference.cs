@@ -91,7 +91,7 @@ namespace FD.Runtime
             {
                 if (attr.LocalName != "xml")
                 {
-                    doc.DocumentElement.SetAttributeNode((xmlDoc.ImportNode(attr, true) as XmlAttribute));
+                    doc.DocumentElement.SetAttributeNode((doc.ImportNode(attr, true) as XmlAttribute));
                 }
             }
 

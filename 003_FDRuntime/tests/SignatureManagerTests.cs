@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Numerics;
 using System.Security.Cryptography;
 using System.Security.Cryptography.Pkcs;
 using System.Security.Cryptography.X509Certificates;
@@ -94,7 +96,11 @@ namespace FDRuntime.Tests
             using var stored = new StoredCertificate(true);
             const string invoice = "<fe:Facturae xmlns:fe=\"http://www.facturae.es/Facturae/2009/v3.2/Facturae\"><FileHeader><SchemaVersion>3.2</SchemaVersion></FileHeader></fe:Facturae>";
 
-            XmlDocument signed = Sign(SignatureMethod.FACTURAE, stored.Certificate.Thumbprint, invoice, true);
+            CultureInfo hostCulture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("da-DK"); // times written as 12.30.00
+            XmlDocument signed;
+            try { signed = Sign(SignatureMethod.FACTURAE, stored.Certificate.Thumbprint, invoice, true); }
+            finally { CultureInfo.CurrentCulture = hostCulture; }
 
             var ns = new XmlNamespaceManager(signed.NameTable);
             ns.AddNamespace("ds", SignedXml.XmlDsigNamespaceUrl);
@@ -103,6 +109,9 @@ namespace FDRuntime.Tests
             Assert.Equal(3, signature.SelectNodes("ds:SignedInfo/ds:Reference", ns).Count);
             Assert.NotNull(signature.SelectSingleNode("ds:KeyInfo/ds:X509Data/ds:X509Certificate", ns));
             Assert.NotNull(signature.SelectSingleNode("ds:Object/etsi:QualifyingProperties/etsi:SignedProperties", ns));
+            Assert.Equal(new BigInteger(stored.Certificate.SerialNumberBytes.Span, true, true).ToString(),
+                signature.SelectSingleNode("ds:Object//etsi:IssuerSerial/ds:X509SerialNumber", ns).InnerText);
+            XmlConvert.ToDateTimeOffset(signature.SelectSingleNode("ds:Object//etsi:SigningTime", ns).InnerText);
             Assert.Equal(SignedXml.XmlDsigRSASHA1Url, signature.SelectSingleNode("ds:SignedInfo/ds:SignatureMethod/@Algorithm", ns).Value);
             // SignedInfo canonicalized with the namespaces in scope where it stands, as the signer did.
             var signedInfo = new XmlDocument { PreserveWhitespace = true };
