@@ -30,7 +30,7 @@ namespace ODataClient
             if (raw != null)
             {
                 Module1.DestroyObjectContext(raw);
-                Module1.delete((void*)raw);
+                Module1.delete(raw);
             }
             m_ObjectContext = null;
         }
@@ -62,7 +62,7 @@ namespace ODataClient
             if (raw != null)
             {
                 Module1.DestroyObjectContext(raw);
-                Module1.delete((void*)raw);
+                Module1.delete(raw);
             }
             m_ObjectContext = null;
         }
@@ -77,7 +77,7 @@ namespace ODataClient
                 if (raw != null)
                 {
                     Module1.DestroyObjectContext(raw);
-                    Module1.delete((void*)raw);
+                    Module1.delete(raw);
                 }
                 m_ObjectContext = null;
             }
@@ -125,7 +125,7 @@ namespace ODataClient
             if (raw != null)
             {
                 Module1.DestroyOObject(raw);
-                Module1.delete((void*)raw);
+                Module1.delete(raw);
             }
             m_ODataObject = null;
         }
@@ -155,7 +155,7 @@ namespace ODataClient
             }
             catch
             {
-                Module1.delete((void*)raw);
+                Module1.delete(raw);
                 throw;
             }
         }
@@ -174,7 +174,7 @@ namespace ODataClient
             if (raw != null)
             {
                 Module1.DestroyOObject(raw);
-                Module1.delete((void*)raw);
+                Module1.delete(raw);
             }
             m_ODataObject = null;
         }
@@ -219,13 +219,13 @@ namespace ODataClient
         /// </summary>
         unsafe void ReleaseMethod()
         {
-            Module1.delete((void*)m_oMethod);
+            Module1.delete(m_oMethod);
             m_oMethod = null;
         }
 
         unsafe void Cleanup()
         {
-            Module1.delete((void*)m_oMethod);
+            Module1.delete(m_oMethod);
             m_oMethod = null;
         }
 
@@ -303,7 +303,7 @@ namespace ODataClient
             }
             catch
             {
-                Module1.delete((void*)raw);
+                Module1.delete(raw);
                 throw;
             }
         }
@@ -438,12 +438,7 @@ namespace NativeModuleLoading
             {
                 nestedText = string.Empty;
             }
-            object[] args = new object[4];
-            args[0] = base.GetType();
-            args[1] = this.Message ?? string.Empty;
-            args[2] = innerText ?? string.Empty;
-            args[3] = nestedText ?? string.Empty;
-            return string.Format(formatString, args);
+            return string.Format(formatString, base.GetType(), this.Message ?? string.Empty, innerText ?? string.Empty, nestedText ?? string.Empty);
         }
         [SecurityCritical]
 		public override void GetObjectData(SerializationInfo info, StreamingContext context)

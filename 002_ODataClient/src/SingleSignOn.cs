@@ -7,7 +7,7 @@ namespace ODataClient
         /// </summary>
         unsafe void Cleanup()
         {
-            Module1.delete((void*)m_SSOlogin);
+            Module1.delete(m_SSOlogin);
             m_SSOlogin = null;
         }
     }
