@@ -152,14 +152,8 @@ namespace FD.Runtime
             elSignatureAlg.Attributes.Append(attrCanonAlg);
             elSignedInfo.AppendChild(elSignatureAlg);
 
-            foreach (var obj in signRefList
-                .Select((value, i) => new {
-                    i,
-                    value
-                }))
+            foreach (var sr in signRefList)
             {
-                var sr = obj.value;
-
                 if (sr == keyInfoRef)
                 {
                     keyInfoRef.URI = "#" + elKeyInfo.Attributes["Id"].Value;

@@ -141,7 +141,7 @@ namespace FD.Runtime
                 }
                 else if(trans.Transform.OutputTypes.Contains(typeof(XmlNodeList)))
                 {
-                    var nodeList = trans.Transform.GetOutput(typeof(XmlNodeList)) as XmlNodeList;
+                    trans.Transform.GetOutput(typeof(XmlNodeList));
                 }
 
                 if (!trans.Publish)
