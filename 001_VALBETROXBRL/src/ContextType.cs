@@ -39,8 +39,7 @@ namespace VALBETRO.XBRL
         public System.Xml.Linq.XElement ToXml(System.Xml.Linq.XElement p_parent)
         {
             XNamespace v_nsInstance = XNamespace.Get("http://www.xbrl.org/2003/instance");
-            XElement v_context = null;
-            v_context = new XElement(v_nsInstance + "context",
+            XElement v_context = new XElement(v_nsInstance + "context",
                 new XAttribute("id", this.Id)
                 );
             v_context.Add(this.Entity.ToXml(v_context));

@@ -24,8 +24,7 @@ namespace VALBETRO.XBRL
             {
                 if (!tried && object.ReferenceEquals(resourceMan, null))
                 {
-                    string rname = "FD.Data.Trees.MappingTree";
-                    Type t = Type.GetType(rname);
+                    Type t = Type.GetType("FD.Data.Trees.MappingTree");
 
                     System.Reflection.Assembly a = null;
                     if (t == null)
@@ -39,9 +38,7 @@ namespace VALBETRO.XBRL
                     }
                       
 
-                    global::System.Resources.ResourceManager temp = a == null ? null : new global::System.Resources.ResourceManager("FD.Data.Resx.PropGridStrings", a);
-
-                    resourceMan = temp;
+                    resourceMan = a == null ? null : new global::System.Resources.ResourceManager("FD.Data.Resx.PropGridStrings", a);
                     resourceCulture = Thread.CurrentThread.CurrentUICulture;
                     tried = true;
                 }

@@ -148,8 +148,7 @@ namespace VALBETRO.XBRL
 
         public static System.Xml.XmlCDataSection NewCData(System.Xml.XmlElement parent, String data)
         {
-            System.Xml.XmlDocument xdoc = null;
-            xdoc = parent.OwnerDocument;
+            System.Xml.XmlDocument xdoc = parent.OwnerDocument;
             System.Xml.XmlCDataSection cdata = xdoc.CreateCDataSection(data);
             parent.AppendChild(cdata);
             return cdata;
@@ -157,8 +156,7 @@ namespace VALBETRO.XBRL
 
         public static System.Xml.XmlText NewText(System.Xml.XmlElement parent, String data)
         {
-            System.Xml.XmlDocument xdoc = null;
-            xdoc = parent.OwnerDocument;
+            System.Xml.XmlDocument xdoc = parent.OwnerDocument;
             System.Xml.XmlText txt = xdoc.CreateTextNode(data);
             parent.AppendChild(txt);
             return txt;
@@ -177,8 +175,7 @@ namespace VALBETRO.XBRL
 
         public static System.Xml.XmlAttribute SetAttrib(System.Xml.XmlElement ele, String name, Object p_value)
         {
-            System.Xml.XmlDocument xdoc = null;
-            xdoc = ele.OwnerDocument;
+            System.Xml.XmlDocument xdoc = ele.OwnerDocument;
             System.Xml.XmlAttribute attrib = ele.Attributes[name];
             if (attrib == null)
             {
@@ -217,11 +214,11 @@ namespace VALBETRO.XBRL
         public static String getXmlNodePath(System.Xml.XmlNode xnode)
         {
             if (xnode == null) return null;
-            System.Xml.XmlNode parrent = xnode.ParentNode;
+            System.Xml.XmlNode parent = xnode.ParentNode;
             String path = "";
-            if (parrent != null)
+            if (parent != null)
             {
-                path = getXmlNodePath(parrent);
+                path = getXmlNodePath(parent);
                 path += "/";
             }
             if (xnode is System.Xml.XmlElement)
@@ -229,7 +226,7 @@ namespace VALBETRO.XBRL
                 path = path + xnode.Name;
                 XmlNamespaceManager nsmgr = new XmlNamespaceManager(xnode.OwnerDocument.NameTable);
                 if (xnode.Prefix != null && (xnode.Prefix != "")) nsmgr.AddNamespace(xnode.Prefix, xnode.NamespaceURI);
-                System.Xml.XmlNodeList lst = parrent.SelectNodes(xnode.Name, nsmgr);
+                System.Xml.XmlNodeList lst = parent.SelectNodes(xnode.Name, nsmgr);
                 if (lst.Count > 1)
                 {
                     int id = 0;
